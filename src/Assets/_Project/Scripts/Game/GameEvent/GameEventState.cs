@@ -1,0 +1,10 @@
+namespace TerraScape.GameEvents
+{
+    public enum GameEventState
+    {
+        None,
+        Active,
+        Completed,
+        Failed
+    }
+}

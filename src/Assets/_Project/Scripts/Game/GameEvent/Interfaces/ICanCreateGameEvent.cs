@@ -1,0 +1,7 @@
+namespace TerraScape.GameEvents
+{
+    public interface ICanCreateGameEvent
+    {
+        public bool CanCreate();
+    }
+}

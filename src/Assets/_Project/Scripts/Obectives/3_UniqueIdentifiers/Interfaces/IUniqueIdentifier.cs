@@ -1,0 +1,7 @@
+namespace TerraScape.Objectives
+{
+    public interface IUniqueIdentifier
+    {
+        public string ID { get; set; }
+    }
+}

@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using TerraScape.Utilities;
+using UnityEngine;
+
+namespace TerraScape.Configs
+{
+    [CreateAssetMenu(fileName = "MapTransitions", menuName = "TerraScape/Map/MapTransitions", order = 4)]
+    public class MapTransitions : ScriptableObject
+    {
+        [SerializeField]
+        private List<MapTransition> cellTransitions;
+
+        [SerializeField]
+        private List<MapTransition> borderCliffs;
+
+        void OnValidate()
+        {
+            foreach (MapTransition transition in cellTransitions)
+            {
+                transition.OnValidate();
+            }
+
+            foreach (MapTransition border in borderCliffs)
+            {
+                border.OnValidate();
+            }
+        }
+
+        public MapTransition GetMapTransition(HexCellTransition transition)
+        {
+            for (int i = 0; i < cellTransitions.Count; i++)
+            {
+                if (cellTransitions[i].Transition == transition)
+                {
+                    return cellTransitions[i];
+                }
+            }
+            return null;
+        }
+
+        public MapTransition GetBorderCliff(HexCellTransition transition)
+        {
+            for (int i = 0; i < borderCliffs.Count; i++)
+            {
+                if (borderCliffs[i].Transition == transition)
+                {
+                    return borderCliffs[i];
+                }
+            }
+            return null;
+        }
+
+        public MapTransitionVariant GetRandomCellTransition(HexCellTransition transition = HexCellTransition.UNDEFINED)
+        {
+            MapTransition mapDecoration = GetMapTransition(transition);
+            if (mapDecoration == null)
+            {
+                return null;
+            }
+            return GetRandomMapDecorationFromList(mapDecoration.Variants);
+        }
+
+        public MapTransitionVariant GetRandomBorder(HexCellTransition transition = HexCellTransition.UNDEFINED)
+        {
+            MapTransition mapDecoration = GetBorderCliff(transition);
+            if (mapDecoration == null)
+            {
+                return null;
+            }
+            return GetRandomMapDecorationFromList(mapDecoration.Variants);
+        }
+
+        public List<MapTransition> GetAllMapTransitions()
+        {
+            List<MapTransition> transitions = new List<MapTransition>();
+            transitions.AddRange(cellTransitions);
+            transitions.AddRange(borderCliffs);
+            return transitions;
+
+        }
+
+        public MapTransition GetCellTransitionByType(HexCellTransition hexCellTransition)
+        {
+            for (int i = 0; i < cellTransitions.Count; i++)
+            {
+                if (cellTransitions[i].Transition == hexCellTransition)
+                {
+                    return cellTransitions[i];
+                }
+            }
+            return null;
+        }
+
+        private MapTransitionVariant GetRandomMapDecorationFromList(List<MapTransitionVariant> mapDecoration)
+        {
+            int weightSum = 0;
+
+            for (int i = 0; i < mapDecoration.Count; i++)
+            {
+                weightSum += mapDecoration[i].spawnWeight;
+            }
+            int randomValue = Helper.RandomRange(0, weightSum);
+            int upperBound = 0;
+
+            for (int i = 0; i < mapDecoration.Count; i++)
+            {
+                upperBound += mapDecoration[i].spawnWeight;
+                if (randomValue < upperBound)
+                {
+                    return mapDecoration[i];
+                }
+            }
+            return null;
+        }
+    }
+}

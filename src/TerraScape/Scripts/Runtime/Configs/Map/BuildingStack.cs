@@ -1,0 +1,44 @@
+using System;
+
+namespace TerraScape.Configs
+{
+    [Serializable]
+    public class BuildingStack
+    {
+        public BuildingType buildingType;
+        public LegendaryBuildingType legendaryBuildingType;
+        public int count;
+        public bool infinite;
+
+        public BuildingStack()
+        {
+        }
+
+        public BuildingStack(BuildingType buildingType, LegendaryBuildingType legendaryBuildingType, int count)
+        {
+            this.buildingType = buildingType;
+            this.legendaryBuildingType = legendaryBuildingType;
+            this.count = count;
+            infinite = false;
+        }
+
+        public BuildingStack(BuildingType buildingType, bool infinite)
+        {
+            this.buildingType = buildingType;
+            this.count = 1;
+            this.infinite = infinite;
+        }
+
+        public BuildingStack IncreaseCount(int count = 1)
+        {
+            this.count += count;
+
+            return this;
+        }
+
+        public string ToBasicString()
+        {
+            return $"{(int)buildingType} {count} {infinite}";
+        }
+    }
+}
