@@ -346,7 +346,7 @@ namespace TerraScape.Configs
 			{
 				if (!element.isBlocker)
 				{
-					return element.buildingType != BuildingType.None;
+					return element.buildingType != BuildingType.NONE;
 				}
 				return validBlockersForMBFormations.Contains(element.blockerType);
 			}
@@ -357,7 +357,7 @@ namespace TerraScape.Configs
 		{
 			if (!element.isEmpty && !element.isBlocker)
 			{
-				return element.buildingType != BuildingType.None;
+				return element.buildingType != BuildingType.NONE;
 			}
 			return false;
 		}
@@ -441,10 +441,6 @@ namespace TerraScape.Configs
 		public static MergedBuildingFormation GetRotated(this MergedBuildingFormation formation, HexDirection rotationDirection)
 		{
 			MergedBuildingFormation mergedBuildingFormation = new MergedBuildingFormation(formation);
-			if (rotationDirection == HexDirection.NONE)
-			{
-				return mergedBuildingFormation;
-			}
 			MergedBuildingFormation mergedBuildingFormation2 = new MergedBuildingFormation();
 			mergedBuildingFormation2.centerElement = mergedBuildingFormation.centerElement;
 			mergedBuildingFormation2.rotation = rotationDirection;

@@ -49,7 +49,7 @@ namespace TerraScape.Configs
 
         public MapFeature GetMapFeatureByType(HexCellFeature feature)
         {
-            if (feature == HexCellFeature.none)
+            if (feature == HexCellFeature.NONE)
             {
                 return mapFeatureNone;
             }
@@ -137,7 +137,7 @@ namespace TerraScape.Configs
                 {
                     if (mapFeatures[i].RandomSpawnSettings.spawnableBiomes.Contains(biome))
                     {
-                        if ((blocker == HexCellFeature.none) || blocker == HexCellFeature.river && mapFeatures[i].RandomSpawnSettings.canSpawnOnRiver)
+                        if ((blocker == HexCellFeature.NONE) || blocker == HexCellFeature.river && mapFeatures[i].RandomSpawnSettings.canSpawnOnRiver)
                         {
                             if (spawnableFeatures.TryGetValue(mapFeatures[i].RandomSpawnSettings.spawnPrio, out List<MapFeature> value))
                             {

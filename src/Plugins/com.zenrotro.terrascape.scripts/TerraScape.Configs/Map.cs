@@ -221,7 +221,7 @@ namespace TerraScape.Configs
 
                 var ordered = new List<KeepUpgradeStep>(KeepUpgrades).OrderBy(x => x.playerLevel).ToList();
 
-                if (playerLevel > ordered[ordered.Count - 1].keepLevel)
+                if (playerLevel > ordered[ordered.Count - 1].playerLevel)
                 {
                     return ordered[ordered.Count - 1];
                 }

@@ -16,8 +16,8 @@ namespace TerraScape.Configs
         [SerializeField] Gradient pathGradient = new Gradient();
         [SerializeField,ReadOnly] private int idCounter;
         [SerializeField,HideInInspector] List<int> releasedIds = new List<int>();
-        private List<BuildingNodes> buildings = new List<BuildingNodes>();
-        private List<MergedBuildingNodes> mergedBuildings = new List<MergedBuildingNodes>();
+        [SerializeField] private List<BuildingNodes> buildings = new List<BuildingNodes>();
+        [SerializeField] private List<MergedBuildingNodes> mergedBuildings = new List<MergedBuildingNodes>();
 
         [Header("Editor Shortcuts")] 
         [SerializeField] private KeyCode addNode = KeyCode.R;

@@ -44,7 +44,7 @@ namespace TerraScape.Configs
                     return "";
                 case RangeRewardType.OverrideFeatureWithFeature:
                 case RangeRewardType.OverrideFeatureWithFeatureAndBiome:
-                    if (rangeReward.feature == MapFeatureType.NONE)
+                    if (rangeReward.feature == HexCellFeature.NONE)
                     {
                         return removeFeaturesTooltipLocaId;
                     }
@@ -52,7 +52,7 @@ namespace TerraScape.Configs
                     return replaceFeaturesTooltipLocaId;
                 case RangeRewardType.OverrideAlsoBlockersWithFeature:
                 case RangeRewardType.OverrideAlsoBlockersWithFeatureAndBiome:
-                    if (rangeReward.feature == MapFeatureType.NONE)
+                    if (rangeReward.feature == HexCellFeature.NONE)
                     {
                         return removeFeaturesAndBlockerTooltipLocaId;
                     }
@@ -86,7 +86,7 @@ namespace TerraScape.Configs
         
         public Sprite GetFeatureRewardNoneIcon(RangeReward rangeReward)
         {
-            if (rangeReward.feature != MapFeatureType.NONE)
+            if (rangeReward.feature != HexCellFeature.NONE)
             {
                 return Configurations._configs.mapFeatures.GetMapFeatureByType(rangeReward.feature).Image;
             }

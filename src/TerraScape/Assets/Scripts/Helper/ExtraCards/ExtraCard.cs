@@ -65,7 +65,7 @@ namespace TerraScape.Configs
         public List<DeckType> DeckDependenciesOr => deckDependenciesOr;
         public bool HasDeckDependencyOr => deckDependenciesOr != null && deckDependenciesOr.Count > 0;
         public BuildingType BuildingDependency => buildingDependency;
-        public bool HasBuildingDependency => buildingDependency != BuildingType.None;
+        public bool HasBuildingDependency => buildingDependency != BuildingType.NONE;
 
         public int PickAfterCards => pickAfterCards;
 
@@ -123,7 +123,7 @@ namespace TerraScape.Configs
         public GameObject Prefab => selectableExtraData.Prefab;
         public HexCellFeature SpawnFeature => selectableExtraData.SpawnFeature;
         public GameObject PreviewPrefab => selectableExtraData.PreviewPrefab;
-        public Utilities.RotationStep? RotationStep => selectableExtraData.RotationStep;
+        public RotationStep? RotationStep => selectableExtraData.RotationStep;
         public HexCellBiome ChangedMapBiome => selectableExtraData.ChangedMapBiome;
         public bool ChangeMapBiomeOnPreview => selectableExtraData.ChangeMapBiomeOnPreview;
         public AudioClip BuildSfx => selectableExtraData.BuildSfx;
@@ -170,7 +170,7 @@ namespace TerraScape.Configs
             private GroundType groundType;
 
             [Header("Preview")] [SerializeField] private GameObject previewPrefab;
-            [SerializeField] private Utilities.RotationStep? rotationStep;
+            [SerializeField] private RotationStep? rotationStep;
 
             [SerializeField] private HexCellBiome changedMapBiome;
             [SerializeField] private bool changeMapBiomeOnPreview;
@@ -186,7 +186,7 @@ namespace TerraScape.Configs
             public HexCellFeature SpawnFeature => spawnFeature;
             public GroundType GroundType => groundType;
             public GameObject PreviewPrefab => previewPrefab;
-            public Utilities.RotationStep? RotationStep => rotationStep;
+            public RotationStep? RotationStep => rotationStep;
             public HexCellBiome ChangedMapBiome => changedMapBiome;
             public bool ChangeMapBiomeOnPreview => changeMapBiomeOnPreview;
             public AudioClip BuildSfx => buildSfx;
@@ -194,7 +194,7 @@ namespace TerraScape.Configs
 
             public SelectableExtraData(bool availableInSandbox, int points, int recyclePoints, bool buildable,
                 GroundType groundType, GameObject prefab, HexCellFeature spawnFeature, GameObject previewPrefab,
-                Utilities.RotationStep? rotationStep, HexCellBiome changedMapBiome, bool changeMapBiomeOnPreview,
+                RotationStep? rotationStep, HexCellBiome changedMapBiome, bool changeMapBiomeOnPreview,
                 AudioClip buildSfx, float buildSfxVolumeScale)
             {
                 this.availableInSandbox = availableInSandbox;
