@@ -178,8 +178,6 @@ namespace UnityEngine
 
         public static int Abs(int value) => Math.Abs(value);
 
-        public static float Abs(float value) => Math.Abs(value);
-
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 
         public static bool Approximately(float a, float b)

@@ -51,11 +51,10 @@ namespace UnityEngine
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             T copy = Instantiate(original);
-            Transform transform = (copy as GameObject)?.transform ?? (copy as Component)?.transform;
-            if (transform != null)
+            if (copy is GameObject gameObject)
             {
-                transform.position = position;
-                transform.rotation = rotation;
+                gameObject.transform.position = position;
+                gameObject.transform.rotation = rotation;
             }
             return copy;
         }
@@ -112,8 +111,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
 
         public Transform transform => gameObject?.transform;
-
-        public T GetComponent<T>() where T : class => gameObject?.GetComponent<T>();
     }
 
     public class Transform : Component

@@ -139,13 +139,7 @@ namespace TerraScape.Configs
             [SerializeField]
             public string prefabName;
             [SerializeField]
-            private GameObject prefab;
-            [SerializeField, Range(1, 10)]
-            public int weight;
-            [SerializeField]
             public BuildingVariant buildingVariant;
-
-            [Header("Unlock")]
             [SerializeField, MyBox.ReadOnly]
             private string id;
             [SerializeField]
