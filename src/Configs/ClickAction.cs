@@ -52,6 +52,9 @@ namespace TerraScape.Configs
 
                     destroyAfterTime.SetLifeTime(particleLifeTime);
                     break;
+                case Action.Both:
+                    AudioSystem.Spawn3DSourceOneShot(position, audioClip, volume, audioChannel, true);
+                    goto case Action.Particle;
             }
         }
     }

@@ -225,6 +225,11 @@ namespace UnityEngine
 
         public void SetPixel(int x, int y, Color color) => pixels[y * width + x] = color;
 
+        // In Unity this uploads the pixels to the graphics card; the stand-in has none, and samples the pixels it holds.
+        public void Apply()
+        {
+        }
+
         private Color GetPixel(int x, int y)
         {
             return pixels[Wrap(y, height) * width + Wrap(x, width)];

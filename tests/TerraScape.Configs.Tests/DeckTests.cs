@@ -95,6 +95,7 @@ namespace TerraScape.Configs.Tests
             Assert.Equal(0, forestry.GetPreviousDeckUnlockLevel(2, 1f));
             Assert.Equal(1, forestry.GetCurrentLevelIndex(3, 1f));
             Assert.Equal(0, forestry.GetCurrentLevelIndex(1, 1f));
+            Assert.Equal(2, forestry.GetCurrentLevelIndex(4, 1f));
         }
 
         [Fact]

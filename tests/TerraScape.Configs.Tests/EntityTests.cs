@@ -163,6 +163,19 @@ namespace TerraScape.Configs.Tests
         }
 
         [Fact]
+        public void AClickActionWithBothPlaysItsSoundAndSpawnsItsParticle()
+        {
+            AudioClip chirp = new AudioClip();
+            GameObject feathers = new GameObject("Feathers");
+            Host.Load<Entities>($$"""
+            { "entityClickChance": 1, "defaultEntityClickActions": [ { "action": 2, "audioClip": {{Host.Ref(chirp)}}, "particle": {{Host.Ref(feathers)}} } ] }
+            """).PlayerRandomEntityClickAction(new Vector3(2f, 0f, 2f));
+
+            Assert.Equal(new Vector3(2f, 0f, 2f), OneShot(chirp).transform.position);
+            Assert.Equal(new Vector3(2f, 0f, 2f), UnityEngine.Object.FindObjectsOfType<GameObject>().Single(g => g.name == "Feathers(Clone)").transform.position);
+        }
+
+        [Fact]
         public void NoClickActionsPlayNothing()
         {
             Assert.False(Load().GetEntityDataByBuildingType(BuildingType.Lumberjack).PlayClickAction(Vector3.zero));

@@ -1,4 +1,5 @@
 using System.Linq;
+using UnityEngine;
 using Xunit;
 
 namespace TerraScape.Configs.Tests
@@ -9,9 +10,9 @@ namespace TerraScape.Configs.Tests
         private const string ExtraCardsJson = """
         {
           "extraCards": [
-            { "cardName": "Demolish", "cardType": 1, "extraCategory": 1, "selectableExtraData": { "availableInSandbox": true, "points": -5 } },
+            { "cardName": "Demolish", "cardType": 1, "extraCategory": 1, "pickAfterCards": 3, "deckDependenciesAnd": [ 21 ], "unlockID": { "id": "u-demolish" }, "selectableExtraData": { "availableInSandbox": true, "points": -5 } },
             { "cardName": "Raise Terrain", "cardType": 10, "extraCategory": 4 },
-            { "cardName": "Granary", "cardType": 102, "extraCategory": 10, "buildingType": 29, "selectableExtraData": { "availableInSandbox": true } },
+            { "cardName": "Granary", "cardType": 102, "extraCategory": 10, "buildingType": 29, "useCustomColor": true, "customColor": { "r": 1, "g": 0, "b": 0, "a": 1 }, "selectableExtraData": { "availableInSandbox": true } },
             { "cardName": "Storehouse", "cardType": 101, "extraCategory": 11, "buildingType": 14 }
           ],
           "extraCardSlots": [
@@ -103,6 +104,15 @@ namespace TerraScape.Configs.Tests
             Assert.Equal(-5, copy.Points);
             Assert.True(copy.AvailableInSandbox);
             Assert.Equal("  Demolish (Type: RemoveBuilding)", copy.ToConsoleString(1));
+            Assert.Equal(3, copy.PickAfterCards);
+            Assert.Equal(new[] { DeckType.Forestry }, copy.DeckDependenciesAnd);
+            Assert.Equal("u-demolish", copy.UnlockID);
+
+            ExtraCard granary = new ExtraCard(Host.Load<ExtraCards>(ExtraCardsJson).GetExtraByType(ExtraCardType.BuildingGranary));
+            Assert.True(granary.IsBuildingExtra);
+            Assert.False(granary.IsSelectable);
+            Assert.Equal(BuildingType.Granary, granary.BuildingType);
+            Assert.Equal(Color.red, granary.CustomColor);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace TerraScape.Configs.Tests
             {
               "mapFeatures": [
                 {
-                  "featureType": 3, "image": {{Host.Ref(forestImage)}}, "previewColor": { "r": 0, "g": 1, "b": 0, "a": 1 },
+                  "name": "Forest", "featureType": 3, "image": {{Host.Ref(forestImage)}}, "previewColor": { "r": 0, "g": 1, "b": 0, "a": 1 },
                   "randomSpawnSettings": { "spawnPrio": 2, "spawnableBiomes": [ 2, 7 ], "canSpawnOnRiver": true },
                   "variants": [
                     { "featureVariant": 1, "prefab": {{Host.Ref(broadleaf)}}, "id": "v-broad", "unlockID": { "id": "u-broad" } },
@@ -41,10 +41,11 @@ namespace TerraScape.Configs.Tests
         private static string[] Prefabs(IEnumerable<MapFeatureVariant> variants) => variants.Select(v => v.Prefab.name).ToArray();
 
         [Fact]
-        public void FeaturesByTypeWithTheNoneFeatureForNone()
+        public void FeaturesByTypeAndSavedNameWithTheNoneFeatureForNone()
         {
             MapFeatures mapFeatures = Load();
 
+            Assert.Same(mapFeatures.GetMapFeatureByType(HexCellFeature.forest), mapFeatures.GetMapFeatureByName("Forest"));
             Assert.Same(forestImage, mapFeatures.GetMapFeatureByType(HexCellFeature.forest).Image);
             Assert.Equal(HexCellFeature.NONE, mapFeatures.GetMapFeatureByType(HexCellFeature.NONE).FeatureType);
             Assert.DoesNotContain(mapFeatures.GetMapFeatureByType(HexCellFeature.NONE), mapFeatures.GetAllMapFeatures());

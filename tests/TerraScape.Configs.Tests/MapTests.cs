@@ -175,6 +175,31 @@ namespace TerraScape.Configs.Tests
             Assert.Equal(BuildingVariant.Default, Host.Load<Maps>("""{ "mapInfos": [ {} ] }""").GetAllMaps()[0].GetHighestKeepUpgradeStep().keepVariant);
         }
 
+        [Fact]
+        public void KeepStepsOfAMapWithoutKeepUpgradesAreTheDefault()
+        {
+            Map map = Host.Load<Maps>("""{ "mapInfos": [ {} ] }""").GetAllMaps()[0];
+
+            Assert.Equal(BuildingVariant.Default, map.GetNextKeepUpgradeStepByBuildingVariant(BuildingVariant.Level1)?.keepVariant);
+            Assert.Equal(BuildingVariant.Default, map.GetKeepUpgradeStepByLevel(2).keepVariant);
+            Assert.Equal(BuildingVariant.Default, map.GetKeepUpgradeStepByKeepLevel(2).keepVariant);
+        }
+
+        [Fact]
+        public void KeepStepsListedOutOfOrderFollowTheirLevels()
+        {
+            Map map = Host.Load<Maps>("""
+            {
+              "mapInfos": [ { "keepUpgrades": [
+                { "keepVariant": 1, "playerLevel": 0 }, { "keepVariant": 3, "playerLevel": 6 }, { "keepVariant": 2, "playerLevel": 3 }, { "keepVariant": 4, "playerLevel": 5 }
+              ] } ]
+            }
+            """).GetAllMaps()[0];
+
+            Assert.Equal(BuildingVariant.Level2, map.GetNextKeepUpgradeStepByBuildingVariant(BuildingVariant.Level1)?.keepVariant);
+            Assert.Equal(BuildingVariant.Level4, map.GetKeepUpgradeStepByKeepLevel(7).keepVariant);
+        }
+
         [Theory]
         [InlineData(3, BuildingVariant.Level2)]
         [InlineData(4, BuildingVariant.Default)]

@@ -222,7 +222,7 @@ namespace TerraScape.Configs
                     return i - 1;
                 }
             }
-            return 0;
+            return Math.Max(deckBuildings.Count - 1, 0);
         }
     }
 

@@ -481,6 +481,7 @@ namespace TerraScape.Configs
                 }
             }
 
+            texture.Apply();
             return texture;
         }
         

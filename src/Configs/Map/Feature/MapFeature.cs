@@ -14,6 +14,7 @@ namespace TerraScape.Configs
         public string displayName = "";
 
         public string Name { get => name; }
+        [SerializeField, HideInInspector]
         private string name = "";
         [SerializeField]
         private Sprite image;

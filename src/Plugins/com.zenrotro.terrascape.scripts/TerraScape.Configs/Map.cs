@@ -183,15 +183,15 @@ namespace TerraScape.Configs
                 KeepUpgradeStep value = currentStep.Value;
                 List<KeepUpgradeStep> ordered = new List<KeepUpgradeStep>(KeepUpgrades).OrderBy(x => x.playerLevel).ToList();
 
-                for (int i = 0; i < KeepUpgrades.Count; i++)
+                for (int i = 0; i < ordered.Count; i++)
                 {
-                    if (KeepUpgrades[i].playerLevel > value.playerLevel)
+                    if (ordered[i].playerLevel > value.playerLevel)
                     {
-                        return KeepUpgrades[i];
+                        return ordered[i];
                     }
                 }
                 
-                return ordered[ordered.Count - 1];
+                return ordered.Count > 0 ? ordered[ordered.Count - 1] : value;
             }
 
             return null;
@@ -221,7 +221,7 @@ namespace TerraScape.Configs
 
                 var ordered = new List<KeepUpgradeStep>(KeepUpgrades).OrderBy(x => x.playerLevel).ToList();
 
-                if (playerLevel > ordered[ordered.Count - 1].playerLevel)
+                if (ordered.Count > 0 && playerLevel > ordered[ordered.Count - 1].playerLevel)
                 {
                     return ordered[ordered.Count - 1];
                 }
@@ -242,9 +242,9 @@ namespace TerraScape.Configs
                     }
                 }
 
-                var ordered = new List<KeepUpgradeStep>(KeepUpgrades).OrderBy(x => x.playerLevel).ToList();
+                var ordered = new List<KeepUpgradeStep>(KeepUpgrades).OrderBy(x => x.keepLevel).ToList();
 
-                if (keepLevel > ordered[ordered.Count - 1].keepLevel)
+                if (ordered.Count > 0 && keepLevel > ordered[ordered.Count - 1].keepLevel)
                 {
                     return ordered[ordered.Count - 1];
                 }

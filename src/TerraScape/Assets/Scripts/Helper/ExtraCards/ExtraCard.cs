@@ -143,6 +143,19 @@ namespace TerraScape.Configs
             this.cardType = extraCard.CardType;
             this.cardLoca = extraCard.CardLoca;
             this.image = extraCard.Image;
+            this.noticeImage = extraCard.NoticeImage;
+            this.extraCategory = extraCard.ExtraCategory;
+            this.extraValue = extraCard.ExtraValue;
+            this.deckDependenciesAnd = extraCard.DeckDependenciesAnd;
+            this.deckDependenciesOr = extraCard.DeckDependenciesOr;
+            this.buildingDependency = extraCard.BuildingDependency;
+            this.pickAfterCards = extraCard.PickAfterCards;
+            this.isUnlockable = extraCard.IsUnlockable;
+            this.unlockID = extraCard.ObjectiveUnlockIDReference;
+            this.buildingType = extraCard.BuildingType;
+            this.legendaryBuildingType = extraCard.LegendaryBuildingType;
+            this.useCustomColor = extraCard.UseCustomColor;
+            this.customColor = extraCard.CustomColor;
 
 
             this.selectableExtraData = new SelectableExtraData(extraCard.selectableExtraData);
