@@ -96,7 +96,8 @@ namespace TerraScape.Configs.Tests
         [Fact]
         public void CopyKeepsTheCardAndItsSelectData()
         {
-            ExtraCard demolish = Host.Load<ExtraCards>(ExtraCardsJson).GetExtraByType(ExtraCardType.RemoveBuilding);
+            ExtraCards extraCards = Host.Load<ExtraCards>(ExtraCardsJson);
+            ExtraCard demolish = extraCards.GetExtraByType(ExtraCardType.RemoveBuilding);
             ExtraCard copy = new ExtraCard(demolish);
 
             Assert.Equal("Demolish", copy.CardName);
@@ -108,7 +109,7 @@ namespace TerraScape.Configs.Tests
             Assert.Equal(new[] { DeckType.Forestry }, copy.DeckDependenciesAnd);
             Assert.Equal("u-demolish", copy.UnlockID);
 
-            ExtraCard granary = new ExtraCard(Host.Load<ExtraCards>(ExtraCardsJson).GetExtraByType(ExtraCardType.BuildingGranary));
+            ExtraCard granary = new ExtraCard(extraCards.GetExtraByType(ExtraCardType.BuildingGranary));
             Assert.True(granary.IsBuildingExtra);
             Assert.False(granary.IsSelectable);
             Assert.Equal(BuildingType.Granary, granary.BuildingType);
