@@ -172,7 +172,7 @@ namespace TerraScape.Configs
             return unlockMapGoalAudioClip;
         }
         
-        public AudioClip GeMapGoatCompletedAudioClip()
+        public AudioClip GetMapGoalCompletedAudioClip()
         {
             return mapGoalAudioClip;
         }
