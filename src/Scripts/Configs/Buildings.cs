@@ -461,8 +461,7 @@ namespace TerraScape.Configs
 
 		public int GetPointsByBuildingType(BuildingType type)
 		{
-			Building buildingByType = GetBuildingByType(type);
-			return GetPointsByBuildingValue(buildingByType.BuildingValue);
+			return GetPointsByBuildingValue(GetBuildingByType(type).BuildingValue);
 		}
 
 		public PointsQuality GetPointsQuality(int points, int pointsBudget)
@@ -474,14 +473,14 @@ namespace TerraScape.Configs
 			}
 			if (pointsBudget > 0)
 			{
-				float num = points * 100 / pointsBudget;
-				int num2 = 0;
+				float percentage = points * 100 / pointsBudget;
+				int reachedPercentage = 0;
 				for (int i = 0; i < buildingPointsQualities.Count; i++)
 				{
 					BuildingPointQuality buildingPointQuality = buildingPointsQualities[i];
-					if (buildingPointQuality.percentage <= num && buildingPointQuality.percentage > num2)
+					if (buildingPointQuality.percentage <= percentage && buildingPointQuality.percentage > reachedPercentage)
 					{
-						num2 = buildingPointQuality.percentage;
+						reachedPercentage = buildingPointQuality.percentage;
 						result = buildingPointQuality.pointsQuality;
 					}
 				}

@@ -113,10 +113,7 @@ namespace TerraScape.Configs
 
 		private static bool HasHighlightInfluencePointsForBuilding(this Building self, BuildingType type)
 		{
-			Dictionary<int, bool> buildingHighlightInfluenceTable = self.buildingHighlightInfluenceTable;
-			int key = (int)type;
-			bool value;
-			if (buildingHighlightInfluenceTable.TryGetValue(key, out value))
+			if (self.buildingHighlightInfluenceTable.TryGetValue((int)type, out bool value))
 			{
 				return value;
 			}
@@ -128,8 +125,7 @@ namespace TerraScape.Configs
 			if (!legendaryBuildingType.IsNotSet())
 			{
 				LegendaryBuilding legendaryBuildingByType = self.GetLegendaryBuildingByType(legendaryBuildingType);
-				bool value;
-				if (legendaryBuildingByType != null && legendaryBuildingByType.buildingHighlightInfluenceTable.TryGetValue((int)type, out value))
+				if (legendaryBuildingByType != null && legendaryBuildingByType.buildingHighlightInfluenceTable.TryGetValue((int)type, out bool value))
 				{
 					return value;
 				}
@@ -139,10 +135,7 @@ namespace TerraScape.Configs
 
 		private static int GetInfluencePointsForBuilding(this Building self, BuildingType type)
 		{
-			Dictionary<int, int> buildingInfluenceTable = self.buildingInfluenceTable;
-			int key = (int)type;
-			int value;
-			if (buildingInfluenceTable.TryGetValue(key, out value))
+			if (self.buildingInfluenceTable.TryGetValue((int)type, out int value))
 			{
 				return value;
 			}
@@ -154,8 +147,7 @@ namespace TerraScape.Configs
 			if (!legendaryBuildingType.IsNotSet())
 			{
 				LegendaryBuilding legendaryBuildingByType = self.GetLegendaryBuildingByType(legendaryBuildingType);
-				int value;
-				if (legendaryBuildingByType != null && legendaryBuildingByType.buildingInfluenceTable.TryGetValue((int)type, out value))
+				if (legendaryBuildingByType != null && legendaryBuildingByType.buildingInfluenceTable.TryGetValue((int)type, out int value))
 				{
 					return value;
 				}
@@ -165,10 +157,7 @@ namespace TerraScape.Configs
 
 		private static bool HasHighlightInfluencePointsForMergedBuilding(this Building self, MergedBuildingType type)
 		{
-			Dictionary<int, bool> mergedBuildingHighlightInfluenceTable = self.mergedBuildingHighlightInfluenceTable;
-			int key = (int)type;
-			bool value;
-			if (mergedBuildingHighlightInfluenceTable.TryGetValue(key, out value))
+			if (self.mergedBuildingHighlightInfluenceTable.TryGetValue((int)type, out bool value))
 			{
 				return value;
 			}
@@ -180,8 +169,7 @@ namespace TerraScape.Configs
 			if (!legendaryBuildingType.IsNotSet())
 			{
 				LegendaryBuilding legendaryBuildingByType = self.GetLegendaryBuildingByType(legendaryBuildingType);
-				bool value;
-				if (legendaryBuildingByType != null && legendaryBuildingByType.mergedBuildingHighlightInfluenceTable.TryGetValue((int)type, out value))
+				if (legendaryBuildingByType != null && legendaryBuildingByType.mergedBuildingHighlightInfluenceTable.TryGetValue((int)type, out bool value))
 				{
 					return value;
 				}
@@ -191,10 +179,7 @@ namespace TerraScape.Configs
 
 		private static int GetInfluencePointsForMergedBuilding(this Building self, MergedBuildingType type)
 		{
-			Dictionary<int, int> mergedBuildingInfluenceTable = self.mergedBuildingInfluenceTable;
-			int key = (int)type;
-			int value;
-			if (mergedBuildingInfluenceTable.TryGetValue(key, out value))
+			if (self.mergedBuildingInfluenceTable.TryGetValue((int)type, out int value))
 			{
 				return value;
 			}
@@ -206,8 +191,7 @@ namespace TerraScape.Configs
 			if (!legendaryBuildingType.IsNotSet())
 			{
 				LegendaryBuilding legendaryBuildingByType = self.GetLegendaryBuildingByType(legendaryBuildingType);
-				int value;
-				if (legendaryBuildingByType != null && legendaryBuildingByType.mergedBuildingInfluenceTable.TryGetValue((int)type, out value))
+				if (legendaryBuildingByType != null && legendaryBuildingByType.mergedBuildingInfluenceTable.TryGetValue((int)type, out int value))
 				{
 					return value;
 				}
@@ -217,10 +201,7 @@ namespace TerraScape.Configs
 
 		private static bool HasHighlightInfluencePointsForMapFeature(this Building self, HexCellFeature type)
 		{
-			Dictionary<int, bool> featureHighlightInfluenceTable = self.featureHighlightInfluenceTable;
-			int key = (int)type;
-			bool value;
-			if (featureHighlightInfluenceTable.TryGetValue(key, out value))
+			if (self.featureHighlightInfluenceTable.TryGetValue((int)type, out bool value))
 			{
 				return value;
 			}
@@ -232,8 +213,7 @@ namespace TerraScape.Configs
 			if (!legendaryBuildingType.IsNotSet())
 			{
 				LegendaryBuilding legendaryBuildingByType = self.GetLegendaryBuildingByType(legendaryBuildingType);
-				bool value;
-				if (legendaryBuildingByType != null && legendaryBuildingByType.featureHighlightInfluenceTable.TryGetValue((int)type, out value))
+				if (legendaryBuildingByType != null && legendaryBuildingByType.featureHighlightInfluenceTable.TryGetValue((int)type, out bool value))
 				{
 					return value;
 				}
@@ -243,10 +223,7 @@ namespace TerraScape.Configs
 
 		private static int GetInfluencePointsForMapFeature(this Building self, HexCellFeature type)
 		{
-			Dictionary<int, int> featureInfluenceTable = self.featureInfluenceTable;
-			int key = (int)type;
-			int value;
-			if (featureInfluenceTable.TryGetValue(key, out value))
+			if (self.featureInfluenceTable.TryGetValue((int)type, out int value))
 			{
 				return value;
 			}
@@ -258,8 +235,7 @@ namespace TerraScape.Configs
 			if (!legendaryBuildingType.IsNotSet())
 			{
 				LegendaryBuilding legendaryBuildingByType = self.GetLegendaryBuildingByType(legendaryBuildingType);
-				int value;
-				if (legendaryBuildingByType != null && legendaryBuildingByType.featureInfluenceTable.TryGetValue((int)type, out value))
+				if (legendaryBuildingByType != null && legendaryBuildingByType.featureInfluenceTable.TryGetValue((int)type, out int value))
 				{
 					return value;
 				}
@@ -269,10 +245,7 @@ namespace TerraScape.Configs
 
 		private static bool HasHighlightInfluencePointsForMapBiome(this Building self, HexCellBiome type)
 		{
-			Dictionary<int, bool> biomeHighlightInfluenceTable = self.biomeHighlightInfluenceTable;
-			int key = (int)type;
-			bool value;
-			if (biomeHighlightInfluenceTable.TryGetValue(key, out value))
+			if (self.biomeHighlightInfluenceTable.TryGetValue((int)type, out bool value))
 			{
 				return value;
 			}
@@ -284,8 +257,7 @@ namespace TerraScape.Configs
 			if (!legendaryBuildingType.IsNotSet())
 			{
 				LegendaryBuilding legendaryBuildingByType = self.GetLegendaryBuildingByType(legendaryBuildingType);
-				bool value;
-				if (legendaryBuildingByType != null && legendaryBuildingByType.biomeHighlightInfluenceTable.TryGetValue((int)type, out value))
+				if (legendaryBuildingByType != null && legendaryBuildingByType.biomeHighlightInfluenceTable.TryGetValue((int)type, out bool value))
 				{
 					return value;
 				}
@@ -295,10 +267,7 @@ namespace TerraScape.Configs
 
 		private static int GetInfluencePointsForMapBiome(this Building self, HexCellBiome biome)
 		{
-			Dictionary<int, int> biomeInfluenceTable = self.biomeInfluenceTable;
-			int key = (int)biome;
-			int value;
-			if (biomeInfluenceTable.TryGetValue(key, out value))
+			if (self.biomeInfluenceTable.TryGetValue((int)biome, out int value))
 			{
 				return value;
 			}
@@ -310,8 +279,7 @@ namespace TerraScape.Configs
 			if (!legendaryBuildingType.IsNotSet())
 			{
 				LegendaryBuilding legendaryBuildingByType = self.GetLegendaryBuildingByType(legendaryBuildingType);
-				int value;
-				if (legendaryBuildingByType != null && legendaryBuildingByType.biomeInfluenceTable.TryGetValue((int)biome, out value))
+				if (legendaryBuildingByType != null && legendaryBuildingByType.biomeInfluenceTable.TryGetValue((int)biome, out int value))
 				{
 					return value;
 				}
@@ -327,8 +295,7 @@ namespace TerraScape.Configs
 
 		public static string ToConsoleString(this ExtraCard extra, int indentation = 0)
 		{
-			string consoleString = Helper.GetIndentationStr(indentation) + extra.CardName + " (Type: " + extra.CardType.ToString() + ")";
-			return consoleString;
+			return Helper.GetIndentationStr(indentation) + extra.CardName + " (Type: " + extra.CardType.ToString() + ")";
 		}
 
 		public static bool IsEqualTo(this Building building, Building other)
@@ -337,7 +304,7 @@ namespace TerraScape.Configs
 			{
 				return false;
 			}
-			return building.BuildingName.Equals(other.BuildingName) & (building.BuildingType == other.BuildingType) & true & (building.Image == other.Image) & (building.BasePoints == other.BasePoints) & (building.Range == other.Range) & (building.GroundType == other.GroundType);
+			return building.BuildingName.Equals(other.BuildingName) & (building.BuildingType == other.BuildingType) & (building.Image == other.Image) & (building.BasePoints == other.BasePoints) & (building.Range == other.Range) & (building.GroundType == other.GroundType);
 		}
 
 		public static bool IsValidElement(this MergedBuildingFormationElement element, List<HexCellFeature> validBlockersForMBFormations)
@@ -406,15 +373,15 @@ namespace TerraScape.Configs
 		{
 			if (other != null && formation.centerElement != null && formation.centerElement.IsEqualTo(other.centerElement))
 			{
-				bool flag = true;
+				bool isEqual = true;
 				for (int i = 0; i < formation.outerElements.Length; i++)
 				{
 					if (formation.outerElements[i] != null)
 					{
-						flag &= formation.outerElements[i].IsEqualTo(other.outerElements[i]);
+						isEqual &= formation.outerElements[i].IsEqualTo(other.outerElements[i]);
 					}
 				}
-				if (flag)
+				if (isEqual)
 				{
 					return true;
 				}
@@ -426,8 +393,7 @@ namespace TerraScape.Configs
 		{
 			if (other != null)
 			{
-				HexDirection[] values = (HexDirection[])Enum.GetValues(typeof(HexDirection));
-				foreach (HexDirection rotationDirection in values)
+				foreach (HexDirection rotationDirection in Enum.GetValues(typeof(HexDirection)))
 				{
 					if (other.GetRotated(rotationDirection).IsEqualTo(formation))
 					{
@@ -440,15 +406,15 @@ namespace TerraScape.Configs
 
 		public static MergedBuildingFormation GetRotated(this MergedBuildingFormation formation, HexDirection rotationDirection)
 		{
-			MergedBuildingFormation mergedBuildingFormation = new MergedBuildingFormation(formation);
-			MergedBuildingFormation mergedBuildingFormation2 = new MergedBuildingFormation();
-			mergedBuildingFormation2.centerElement = mergedBuildingFormation.centerElement;
-			mergedBuildingFormation2.rotation = rotationDirection;
+			MergedBuildingFormation copy = new MergedBuildingFormation(formation);
+			MergedBuildingFormation rotated = new MergedBuildingFormation();
+			rotated.centerElement = copy.centerElement;
+			rotated.rotation = rotationDirection;
 			for (int i = 0; i < 6; i++)
 			{
-				mergedBuildingFormation2.outerElements[((int)(rotationDirection + i) + 6) % 6] = mergedBuildingFormation.outerElements[i];
+				rotated.outerElements[((int)(rotationDirection + i) + 6) % 6] = copy.outerElements[i];
 			}
-			return mergedBuildingFormation2;
+			return rotated;
 		}
 
 		public static string ToConsoleString(this Deck deck, int indentation = 0)
@@ -465,31 +431,30 @@ namespace TerraScape.Configs
 		public static string ToConsoleString(this BuildingType deckBuilding, int indentation = 0)
 		{
 			Building buildingByType = Configurations._configs.buildings.GetBuildingByType(deckBuilding);
-			string consoleString = Helper.GetIndentationStr(indentation) + buildingByType.BuildingName + " (Type: " + buildingByType.BuildingType.ToString() + ")";
-			return consoleString;
+			return Helper.GetIndentationStr(indentation) + buildingByType.BuildingName + " (Type: " + buildingByType.BuildingType.ToString() + ")";
 		}
 
 		public static List<BuildingStack> AddOrRemoveBuilding(this List<BuildingStack> deckbuildings, BuildingType building, LegendaryBuildingType legendaryBuildingType, int count)
 		{
-			int num = -1;
+			int index = -1;
 			for (int i = 0; i < deckbuildings.Count; i++)
 			{
 				if (deckbuildings[i].buildingType == building && deckbuildings[i].legendaryBuildingType == legendaryBuildingType)
 				{
-					num = i;
+					index = i;
 					break;
 				}
 			}
-			if (num > -1)
+			if (index > -1)
 			{
-				int num2 = deckbuildings[num].count + count;
-				if (num2 > 0)
+				int newCount = deckbuildings[index].count + count;
+				if (newCount > 0)
 				{
-					deckbuildings[num] = new BuildingStack(building, legendaryBuildingType, num2);
+					deckbuildings[index] = new BuildingStack(building, legendaryBuildingType, newCount);
 				}
 				else
 				{
-					deckbuildings.RemoveAt(num);
+					deckbuildings.RemoveAt(index);
 				}
 			}
 			else if (count > 0)
@@ -501,42 +466,42 @@ namespace TerraScape.Configs
 
 		public static int GetCountForBuildingType(this List<BuildingStack> deckbuildings, BuildingType building, LegendaryBuildingType legendaryBuildingType)
 		{
-			int num = -1;
+			int index = -1;
 			for (int i = 0; i < deckbuildings.Count; i++)
 			{
 				if (deckbuildings[i].buildingType == building && deckbuildings[i].legendaryBuildingType == legendaryBuildingType)
 				{
-					num = i;
+					index = i;
 					break;
 				}
 			}
-			if (num > -1)
+			if (index > -1)
 			{
-				return deckbuildings[num].count;
+				return deckbuildings[index].count;
 			}
 			return 0;
 		}
 
 		public static List<BuildingStack> SetBuilding(this List<BuildingStack> deckbuildings, BuildingType building, LegendaryBuildingType legendaryBuildingType, int count)
 		{
-			int num = -1;
+			int index = -1;
 			for (int i = 0; i < deckbuildings.Count; i++)
 			{
 				if (deckbuildings[i].buildingType == building && deckbuildings[i].legendaryBuildingType == legendaryBuildingType)
 				{
-					num = i;
+					index = i;
 					break;
 				}
 			}
-			if (num > -1)
+			if (index > -1)
 			{
 				if (count > 0)
 				{
-					deckbuildings[num] = new BuildingStack(building, legendaryBuildingType, count);
+					deckbuildings[index] = new BuildingStack(building, legendaryBuildingType, count);
 				}
 				else
 				{
-					deckbuildings.RemoveAt(num);
+					deckbuildings.RemoveAt(index);
 				}
 			}
 			else if (count > 0)
@@ -557,25 +522,25 @@ namespace TerraScape.Configs
 
 		public static List<CardStack> AddOrRemoveExtra(this List<CardStack> extraCards, ExtraCardType extraType, int count)
 		{
-			int num = -1;
+			int index = -1;
 			for (int i = 0; i < extraCards.Count; i++)
 			{
 				if (extraCards[i].cardType == extraType)
 				{
-					num = i;
+					index = i;
 					break;
 				}
 			}
-			if (num > -1)
+			if (index > -1)
 			{
-				int num2 = extraCards[num].count + count;
-				if (num2 > 0)
+				int newCount = extraCards[index].count + count;
+				if (newCount > 0)
 				{
-					extraCards[num] = new CardStack(extraType, num2);
+					extraCards[index] = new CardStack(extraType, newCount);
 				}
 				else
 				{
-					extraCards.RemoveAt(num);
+					extraCards.RemoveAt(index);
 				}
 			}
 			else if (count > 0)
@@ -587,24 +552,24 @@ namespace TerraScape.Configs
 
 		public static List<CardStack> SetExtra(this List<CardStack> extraCards, ExtraCardType extraType, int count)
 		{
-			int num = -1;
+			int index = -1;
 			for (int i = 0; i < extraCards.Count; i++)
 			{
 				if (extraCards[i].cardType == extraType)
 				{
-					num = i;
+					index = i;
 					break;
 				}
 			}
-			if (num > -1)
+			if (index > -1)
 			{
 				if (count > 0)
 				{
-					extraCards[num] = new CardStack(extraType, count);
+					extraCards[index] = new CardStack(extraType, count);
 				}
 				else
 				{
-					extraCards.RemoveAt(num);
+					extraCards.RemoveAt(index);
 				}
 			}
 			else if (count > 0)
