@@ -119,7 +119,6 @@ namespace TerraScape.Configs
                 this.vertexColor = Configurations._configs.mapBiomes.GetBiomeVertexColor(biome, currentBiome);
             else
                 this.vertexColor = Configurations._configs.mapBiomes.GetBiomeVertexColor(biome, HexCellBiome.NONE);
-            return;
         }
 
         public HexCellData(int cellNumber, int chunkNumber, int uOffset, HexCoordinates coordinates, int elevation, int waterLevel,

@@ -100,7 +100,7 @@ namespace TerraScape.Configs
                 case RangeRewardType.OverrideAlsoBlockersWithFeatureAndBiome:
                     return removeBlockerImage;
                 default:
-                    return Configurations._configs.mapFeatures.GetMapFeatureByType(rangeReward.feature).Image;;
+                    return Configurations._configs.mapFeatures.GetMapFeatureByType(rangeReward.feature).Image;
             }
         }
     }

@@ -181,10 +181,8 @@ namespace TerraScape.Configs
         /// <returns>Perturbed position</returns>
         public static Vector3 PerturbFromNoise(Vector3 position)
         {
-            float e = 1f;
-            
             var sample = HexMetrics.SampleNoise(position);
-            position.x += (sample.x * 2f - 1f) * cellPerturbStrength * e;
+            position.x += (sample.x * 2f - 1f) * cellPerturbStrength;
             position.z += (sample.z * 2f - 1f) * cellPerturbStrength;
 
             return position;
@@ -336,7 +334,7 @@ namespace TerraScape.Configs
             {
                 y = (step / 2) * HexMetrics.verticalTerraceStepSize;
                 if (step % 2 != 0)
-                    y = (float)((step + 1) / 2) * HexMetrics.verticalTerraceStepSize;
+                    y = ((step + 1) / 2) * HexMetrics.verticalTerraceStepSize;
             }
             
             // NEW CALCULATIONS
@@ -493,7 +491,7 @@ namespace TerraScape.Configs
             {
                 for (int x = 0; x < array.GetLength(1); x++)
                 {
-                    rescaledArray[z, x] = (float)array[z, x] / highestValue;
+                    rescaledArray[z, x] = array[z, x] / highestValue;
                 }
             }
             

@@ -178,7 +178,7 @@ namespace TerraScape.Configs
                 alpha = validBiomes[colorStepIndexStart].BiomeShaderInfos.vertextColorAlpha;
             }
             
-            var startCol = ((float)colorStepIndexStart * colorSteps + ((float)colorStepIndexStart + 1f) * colorSteps) / 2;
+            var startCol = (colorStepIndexStart * colorSteps + (colorStepIndexStart + 1f) * colorSteps) / 2;
 
             return new Color(startCol, 0, 0, alpha);
         }
