@@ -24,7 +24,7 @@ namespace TerraScape.Configs
         public bool hasIncomingRiver, hasOutgoingRiver;
         public HexDirection incomingRiver, outgoingRiver;
 
-        private HexCoordinates?[] _neighbors = new HexCoordinates?[6];
+        private HexCoordinates?[] _neighbors = new HexCoordinates?[HexMetrics.maxNeighbors];
         public HexCoordinates?[] neighbors { get => _neighbors; set => _neighbors = value; }
 
         public Color vertexColor;
@@ -35,7 +35,7 @@ namespace TerraScape.Configs
         public MergedBuildingType mergedBuildingType;
         public ExtraCardType extraType;
 
-        public HexCellTransition[] transitionTypes = new HexCellTransition[6];
+        public HexCellTransition[] transitionTypes = new HexCellTransition[HexMetrics.maxNeighbors];
 
         public HexCellFeature featureType;
         public HexCellFeature currentFeatureType;

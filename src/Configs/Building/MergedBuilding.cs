@@ -149,7 +149,7 @@ namespace TerraScape.Configs
                                                 formation.centerElement.isBlocker ? "Blocker: " + formation.centerElement.blockerType.ToString() :
                                                 "Building: " + formation.centerElement.buildingType.ToString();
 
-                for (int e = 0; e < 6; e++)
+                for (int e = 0; e < HexMetrics.maxNeighbors; e++)
                 {
 
                     formation.outerElements[e].name = outerFormationDirections[e] + (formation.outerElements[e].isEmpty ? "EMPTY" :
@@ -164,7 +164,7 @@ namespace TerraScape.Configs
                                                 mirroredFormation.centerElement.isBlocker ? "Blocker: " + mirroredFormation.centerElement.blockerType.ToString() :
                                                 "Building: " + mirroredFormation.centerElement.buildingType.ToString();
 
-                    for (int e = 0; e < 6; e++)
+                    for (int e = 0; e < HexMetrics.maxNeighbors; e++)
                     {
 
                         mirroredFormation.outerElements[e].name = outerFormationDirections[e] + (mirroredFormation.outerElements[e].isEmpty ? "EMPTY" :
@@ -182,7 +182,7 @@ namespace TerraScape.Configs
                 return true;
             }
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < HexMetrics.maxNeighbors; i++)
             {
                 if (Formation.outerElements[i].IsBuilding(building))
                 {
@@ -200,7 +200,7 @@ namespace TerraScape.Configs
                 return true;
             }
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < HexMetrics.maxNeighbors; i++)
             {
                 if (Formation.outerElements[i].IsBlocker(blocker))
                 {
@@ -244,7 +244,7 @@ namespace TerraScape.Configs
                 buildingList.Add(formation.centerElement.buildingType);
             }
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < HexMetrics.maxNeighbors; i++)
             {
                 if (Formation.outerElements[i].IsValidBuilding() && !buildingList.Contains(Formation.outerElements[i].buildingType))
                 {
@@ -262,7 +262,7 @@ namespace TerraScape.Configs
                 blockerList.Add(formation.centerElement.blockerType);
             }
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < HexMetrics.maxNeighbors; i++)
             {
                 if (Formation.outerElements[i].IsValidBlocker(validBlockersForMBFormations) && !blockerList.Contains(Formation.outerElements[i].blockerType))
                 {
@@ -304,7 +304,7 @@ namespace TerraScape.Configs
 
         [SerializeField, Tooltip("Oder: NE, E, SE, SW, W, NW - leave empty if merged buildings has fever than 7 buildings")]
         // (NE, E, SE, SW, W, NW) - leave array of default formation empty, if merged buildings works with default formation
-        public MergedBuildingFormationElement[] outerElements = new MergedBuildingFormationElement[6];
+        public MergedBuildingFormationElement[] outerElements = new MergedBuildingFormationElement[HexMetrics.maxNeighbors];
 
         [HideInInspector]
         public HexDirection rotation;
@@ -313,9 +313,9 @@ namespace TerraScape.Configs
         {
             centerElement = new MergedBuildingFormationElement();
 
-            this.outerElements = new MergedBuildingFormationElement[6];
+            this.outerElements = new MergedBuildingFormationElement[HexMetrics.maxNeighbors];
 
-            for (int i = 0; i < 6; i++)
+            for (int i = 0; i < HexMetrics.maxNeighbors; i++)
             {
                 outerElements[i] = new MergedBuildingFormationElement();
             }

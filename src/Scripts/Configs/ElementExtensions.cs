@@ -410,9 +410,9 @@ namespace TerraScape.Configs
 			MergedBuildingFormation rotated = new MergedBuildingFormation();
 			rotated.centerElement = copy.centerElement;
 			rotated.rotation = rotationDirection;
-			for (int i = 0; i < 6; i++)
+			for (int i = 0; i < HexMetrics.maxNeighbors; i++)
 			{
-				rotated.outerElements[((int)(rotationDirection + i) + 6) % 6] = copy.outerElements[i];
+				rotated.outerElements[((int)(rotationDirection + i) + HexMetrics.maxNeighbors) % HexMetrics.maxNeighbors] = copy.outerElements[i];
 			}
 			return rotated;
 		}
