@@ -3,7 +3,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 11: biomes and cells.
+    // Biomes and cells.
     public class BiomeTests
     {
         private readonly Texture2D grassBase = new Texture2D(1, 1);

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Jobs 2 and 3: the building catalogue, scoring and the influence of a building.
+    // The building catalogue, scoring and the influence of a building.
     public class BuildingTests
     {
         private const string BuildingsJson = """

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Jobs 4 and 5: decks and the stacks in a hand.
+    // Decks and the stacks in a hand.
     public class DeckTests
     {
         private const string BuildingsJson = """

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 13: decorations and transitions.
+    // Decorations and transitions.
     public class DecorationTests
     {
         private readonly GameObject never = new GameObject("Never");

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 19: entities and their click actions.
+    // Entities and their click actions.
     public class EntityTests
     {
         private readonly GameObject human = new GameObject("Human");

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 6: extra cards and their slots.
+    // Extra cards and their slots.
     public class ExtraCardTests
     {
         private const string ExtraCardsJson = """

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 10: map shapes, hex geometry and directions.
+    // Map shapes, hex geometry and directions.
     public class HexTests
     {
         private static void AssertVector(float x, float y, float z, Vector3 actual)

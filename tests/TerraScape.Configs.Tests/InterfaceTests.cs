@@ -6,7 +6,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Jobs 21 to 23: markers, loading screens, input and cursor icons.
+    // Markers, loading screens, input and cursor icons.
     public class InterfaceTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 12: map features and their variants.
+    // Map features and their variants.
     public class MapFeatureTests
     {
         private readonly GameObject broadleaf = new GameObject("Broadleaf");

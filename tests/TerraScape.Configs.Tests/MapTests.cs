@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Jobs 8 and 9: the map catalogue and a map's progression.
+    // The map catalogue and a map's progression.
     public class MapTests
     {
         private const string MapsJson = """

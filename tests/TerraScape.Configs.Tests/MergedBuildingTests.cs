@@ -5,7 +5,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 7: merged buildings and their formations.
+    // Merged buildings and their formations.
     public class MergedBuildingTests
     {
         private const string Empty = "{}";

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 20: nodes.
+    // Nodes.
     public class NodeTests
     {
         private readonly GameObject hut = new GameObject("Hut");

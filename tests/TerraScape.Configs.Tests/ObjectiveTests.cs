@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Jobs 17 and 18: objectives, hints, glossary, loca tags and preview settings.
+    // Objectives, hints, glossary, loca tags and preview settings.
     public class ObjectiveTests
     {
         private readonly GameObject buildPrefab = new GameObject("Build Quest");

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Jobs 15 and 16: player progression, rewards and tiers.
+    // Player progression, rewards and tiers.
     public class PlayerTests
     {
         private readonly AudioClip levelUp = new AudioClip();

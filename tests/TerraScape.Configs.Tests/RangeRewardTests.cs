@@ -3,7 +3,7 @@ using Xunit;
 
 namespace TerraScape.Configs.Tests
 {
-    // Job 14: range rewards.
+    // Range rewards.
     public class RangeRewardTests
     {
         private readonly Sprite forestImage = new Sprite();
