@@ -88,15 +88,15 @@ namespace TerraScape.Configs
 
         public List<MergedBuilding> GetMergedBuildingsWithBlocker(HexCellFeature blocker)
         {
-            List<MergedBuilding> mbsWithBuilding = new List<MergedBuilding>();
+            List<MergedBuilding> mbsWithBlocker = new List<MergedBuilding>();
             for (int i = 0; i < mergedBuildingInfos.Count; i++)
             {
                 if (mergedBuildingInfos[i].ContainsBlockerType(blocker))
                 {
-                    mbsWithBuilding.Add(mergedBuildingInfos[i]);
+                    mbsWithBlocker.Add(mergedBuildingInfos[i]);
                 }
             }
-            return mbsWithBuilding;
+            return mbsWithBlocker;
         }
 
         public WeightedMBPrefab? GetMergedBuildingVariant(MergedBuildingType type, string variantID)

@@ -52,22 +52,22 @@ namespace TerraScape.Configs
 
         public MapTransitionVariant GetRandomCellTransition(HexCellTransition transition = HexCellTransition.UNDEFINED)
         {
-            MapTransition mapDecoration = GetMapTransition(transition);
-            if (mapDecoration == null)
+            MapTransition mapTransition = GetMapTransition(transition);
+            if (mapTransition == null)
             {
                 return null;
             }
-            return GetRandomMapDecorationFromList(mapDecoration.Variants);
+            return GetRandomVariantFromList(mapTransition.Variants);
         }
 
         public MapTransitionVariant GetRandomBorder(HexCellTransition transition = HexCellTransition.UNDEFINED)
         {
-            MapTransition mapDecoration = GetBorderCliff(transition);
-            if (mapDecoration == null)
+            MapTransition mapTransition = GetBorderCliff(transition);
+            if (mapTransition == null)
             {
                 return null;
             }
-            return GetRandomMapDecorationFromList(mapDecoration.Variants);
+            return GetRandomVariantFromList(mapTransition.Variants);
         }
 
         public List<MapTransition> GetAllMapTransitions()
@@ -91,23 +91,23 @@ namespace TerraScape.Configs
             return null;
         }
 
-        private MapTransitionVariant GetRandomMapDecorationFromList(List<MapTransitionVariant> mapDecoration)
+        private MapTransitionVariant GetRandomVariantFromList(List<MapTransitionVariant> variants)
         {
             int weightSum = 0;
 
-            for (int i = 0; i < mapDecoration.Count; i++)
+            for (int i = 0; i < variants.Count; i++)
             {
-                weightSum += mapDecoration[i].spawnWeight;
+                weightSum += variants[i].spawnWeight;
             }
             int randomValue = Helper.RandomRange(0, weightSum);
             int upperBound = 0;
 
-            for (int i = 0; i < mapDecoration.Count; i++)
+            for (int i = 0; i < variants.Count; i++)
             {
-                upperBound += mapDecoration[i].spawnWeight;
+                upperBound += variants[i].spawnWeight;
                 if (randomValue < upperBound)
                 {
-                    return mapDecoration[i];
+                    return variants[i];
                 }
             }
             return null;
