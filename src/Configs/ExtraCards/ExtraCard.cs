@@ -88,8 +88,7 @@ namespace TerraScape.Configs
             return IsBuildingExtra;
         }
 
-        private bool
-            IsABuildingWithCustomColor()
+        private bool IsABuildingWithCustomColor()
         {
             return IsABuilding() && useCustomColor;
         }
