@@ -406,13 +406,12 @@ namespace TerraScape.Configs
 
 		public static MergedBuildingFormation GetRotated(this MergedBuildingFormation formation, HexDirection rotationDirection)
 		{
-			MergedBuildingFormation copy = new MergedBuildingFormation(formation);
 			MergedBuildingFormation rotated = new MergedBuildingFormation();
-			rotated.centerElement = copy.centerElement;
+			rotated.centerElement = formation.centerElement;
 			rotated.rotation = rotationDirection;
 			for (int i = 0; i < HexMetrics.maxNeighbors; i++)
 			{
-				rotated.outerElements[((int)(rotationDirection + i) + HexMetrics.maxNeighbors) % HexMetrics.maxNeighbors] = copy.outerElements[i];
+				rotated.outerElements[((int)(rotationDirection + i) + HexMetrics.maxNeighbors) % HexMetrics.maxNeighbors] = formation.outerElements[i];
 			}
 			return rotated;
 		}
