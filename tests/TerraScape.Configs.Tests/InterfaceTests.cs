@@ -58,6 +58,9 @@ namespace TerraScape.Configs.Tests
             Assert.Same(background, image);
             Assert.Equal(Game, loadingScreens.GetLoadingScreenConfig(Game, "Puzzle").GetScene);
             Assert.Equal(SceneLoader.Scene.NONE, loadingScreens.GetLoadingScreenConfig(Game, "").GetScene);
+
+            LoadingScreens withoutDefault = Host.Load<LoadingScreens>("""{ "loadingScreenConfigs": [ { "scene": 1, "gameModeName": "Puzzle" } ] }""");
+            Assert.Null(withoutDefault.GetLoadingScreenConfig(Game, "Scape"));
         }
 
         [Fact]

@@ -77,6 +77,12 @@ namespace TerraScape.Configs
                     return loadingScreenConfigs[i];
             }
 
+            if (scene == SceneLoader.Scene.NONE && gameModeName == String.Empty)
+            {
+                Debug.LogError("There is no default loading screen config with the scene tag NONE");
+                return null;
+            }
+
             return GetLoadingScreenConfig(SceneLoader.Scene.NONE, String.Empty);
         }
     }   
