@@ -180,6 +180,8 @@ namespace UnityEngine
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 
+        public static int FloorToInt(float value) => (int)Math.Floor(value);
+
         public static bool Approximately(float a, float b)
         {
             return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), Epsilon * 8f);

@@ -84,6 +84,22 @@ namespace TerraScape.Configs.Tests
             AssertVector(offset, 3f, offset, HexMetrics.PerturbFromArray(new Vector3(0f, 3f, 0f)));
         }
 
+        // The array holds a sample for each whole position, and a position outside it takes the one it wraps to.
+        [Fact]
+        public void PerturbingFromTheArrayTakesThePositionsOwnSample()
+        {
+            Texture2D noise = new Texture2D(256, 2);
+            for (int x = 0; x < noise.width; x++)
+            {
+                noise.SetPixel(x, 0, new Color(x / 255f, 0f, 1f - x / 255f, 1f));
+            }
+            HexMetrics.SetNoiseSourceAndCalculatePerturbArray(noise);
+
+            Vector3 inside = HexMetrics.PerturbFromArray(new Vector3(200f, 3f, 1f));
+            Assert.Equal(HexMetrics.Perturb(new Vector3(200f, 3f, 1f)), inside);
+            AssertVector(inside.x - 256f, 3f, inside.z - 2f, HexMetrics.PerturbFromArray(new Vector3(-56f, 3f, -1f)));
+        }
+
         [Fact]
         public void SampledNoiseFollowsThePosition()
         {

@@ -215,7 +215,9 @@ namespace TerraScape.Configs
         /// <returns>Perturbed position</returns>
         public static Vector3 PerturbFromArray(Vector3 position)
         {
-            var sample = noiseSamples[(int)(position.z * noiseScale * noiseSource.width) + (int)(position.x * noiseScale)];
+            var x = (Mathf.FloorToInt(position.x) % noiseSource.width + noiseSource.width) % noiseSource.width;
+            var z = (Mathf.FloorToInt(position.z) % noiseSource.height + noiseSource.height) % noiseSource.height;
+            var sample = noiseSamples[(z * noiseSource.width) + x];
             
             position.x += (sample.x * 2f - 1f) * cellPerturbStrength;
             position.z += (sample.z * 2f - 1f) * cellPerturbStrength;
