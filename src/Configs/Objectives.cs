@@ -86,11 +86,13 @@ namespace TerraScape.Configs
         public void AddSetting(GameEventSetting setting)
         {
             objectiveSettings.Add(setting);
+            objectivesTable = null;
         }
         
         public void RemoveSetting(GameEventSetting setting)
         {
             objectiveSettings.Remove(setting);
+            objectivesTable = null;
         }
         
         public GameEventSetting GetSettingByID(string id)
@@ -144,6 +146,7 @@ namespace TerraScape.Configs
                 {
                     hasChanges = true;
                     objectiveSettings.RemoveAt(i);
+                    objectivesTable = null;
                 }
             }
 

@@ -46,10 +46,13 @@ namespace TerraScape.Configs.Tests
             GameEventSetting setting = new GameEventSetting();
             setting.SetBaseValues("Explore", "o3");
 
+            Assert.Null(objectives.GetSettingByID("o3"));
             objectives.AddSetting(setting);
             Assert.Same(setting, objectives.GetSettingFromListByID("o3"));
+            Assert.Same(setting, objectives.GetSettingByID("o3"));
             objectives.RemoveSetting(setting);
             Assert.Equal(2, objectives.GetAllSettings().Count);
+            Assert.Null(objectives.GetSettingByID("o3"));
         }
 
         [Fact]
@@ -57,7 +60,9 @@ namespace TerraScape.Configs.Tests
         {
             Objectives objectives = Load();
 
+            Assert.NotNull(objectives.GetSettingByID("o2"));
             Assert.True(objectives.CleanUp());
+            Assert.Null(objectives.GetSettingByID("o2"));
             Assert.Equal("o1", Assert.Single(objectives.GetAllSettings()).GetID);
             Assert.False(objectives.CleanUp());
         }
