@@ -37,8 +37,8 @@ namespace TerraScape.Configs.Tests
             AssertVector(-5.629165f, 0f, -3.25f, HexMetrics.GetSecondSolidCorner(HexDirection.SW));
             AssertVector(-8.660254f, 0f, 5f, HexMetrics.GetFirstWaterCorner(HexDirection.NW));
             AssertVector(8.660254f, 0f, -5f, HexMetrics.GetSecondWaterCorner(HexDirection.E));
-            AssertVector(8.660254f, 0.12f, 5f, HexMetrics.GetFirstShoreCorner(HexDirection.E));
-            AssertVector(8.660254f, 0.12f, -5f, HexMetrics.GetSecondShoreCorner(HexDirection.E));
+            AssertVector(8.660254f, -0.12f, 5f, HexMetrics.GetFirstShoreCorner(HexDirection.E));
+            AssertVector(8.660254f, -0.12f, -5f, HexMetrics.GetSecondShoreCorner(HexDirection.E));
             AssertVector(3.031089f, 0f, 5.25f, HexMetrics.GetBridge(HexDirection.NE));
             AssertVector(0f, 0f, 0f, HexMetrics.GetWaterBridge(HexDirection.NE));
             AssertVector(5.629165f, 0f, 0f, HexMetrics.GetSolidEdgeMiddle(HexDirection.E));

@@ -240,7 +240,7 @@ namespace TerraScape.Configs
         public static Vector3 GetFirstShoreCorner(HexDirection direction)
         {
             var corner = Vector3.Lerp(Vector3.zero, corners[(int)direction], shoreFactor);
-            corner.y -= HexMetrics.shoreElevationOffset;
+            corner.y += HexMetrics.shoreElevationOffset;
             return corner;
         } 
         
@@ -252,7 +252,7 @@ namespace TerraScape.Configs
         public static Vector3 GetSecondShoreCorner(HexDirection direction)
         {
             var corner = Vector3.Lerp(Vector3.zero, corners[(int)direction + 1], shoreFactor);
-            corner.y -= HexMetrics.shoreElevationOffset;
+            corner.y += HexMetrics.shoreElevationOffset;
             return corner;
         }
 
