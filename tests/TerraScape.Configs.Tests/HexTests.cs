@@ -65,6 +65,7 @@ namespace TerraScape.Configs.Tests
         [InlineData(4, 3, HexEdgeType.Terrace)]
         [InlineData(1, 3, HexEdgeType.Cliff)]
         [InlineData(5, 1, HexEdgeType.Cliff)]
+        [InlineData(2, 1, HexEdgeType.Slope)]
         public void EdgeTypeByElevationDifference(int elevation1, int elevation2, HexEdgeType expected)
         {
             Assert.Equal(expected, HexMetrics.GetEdgeType(elevation1, elevation2));

@@ -373,17 +373,17 @@ namespace TerraScape.Configs
             if (elevation1 == elevation2)
                 return HexEdgeType.Flat;
 
-            if (elevationDifference == 1)
-                return HexEdgeType.Terrace;
-
-            if (elevationDifference >= 2)
-                return HexEdgeType.Cliff;
-
             // Special case where slopes are rendered around coast
             if (elevation1 <= 2 && elevation2 <= 2)
             {
                 return HexEdgeType.Slope;
             }
+
+            if (elevationDifference == 1)
+                return HexEdgeType.Terrace;
+
+            if (elevationDifference >= 2)
+                return HexEdgeType.Cliff;
             
 
             return HexEdgeType.Cliff;
