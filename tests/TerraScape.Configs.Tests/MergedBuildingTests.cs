@@ -144,6 +144,10 @@ namespace TerraScape.Configs.Tests
             Assert.Equal("NE\tBlocker: forest", royalForest.Formation.outerElements[0].name);
             Assert.Equal("W\tBlocker: pond", royalForest.Formation.outerElements[4].name);
             Assert.Equal("NW\tBuilding: Forester", mergedBuildings.GetMergedBuildingByType(MergedBuildingType.ForestSettlement).MirroredFormation.outerElements[5].name);
+
+            MergedBuildings withoutPrefabs = Host.Load<MergedBuildings>($$"""{ "mergedBuildingInfos": [ { "formation": {{Formation(Building(BuildingType.Forester), Empty, Empty, Empty, Empty, Empty, Empty)}} } ] }""");
+            Host.Validate(withoutPrefabs);
+            Assert.Equal("Building: Forester", withoutPrefabs.GetAllMergedBuildings()[0].Formation.centerElement.name);
         }
     }
 }

@@ -143,34 +143,34 @@ namespace TerraScape.Configs
                 WeightedMBPrefab prefab = new WeightedMBPrefab(WeightedPrefabs[i]);
                 prefab.prefabName = name;
                 WeightedPrefabs[i] = prefab;
+            }
 
+            // set names for visibility while editing
+            formation.centerElement.name = formation.centerElement.isEmpty ? "EMPTY" :
+                                            formation.centerElement.isBlocker ? "Blocker: " + formation.centerElement.blockerType.ToString() :
+                                            "Building: " + formation.centerElement.buildingType.ToString();
+
+            for (int e = 0; e < HexMetrics.maxNeighbors; e++)
+            {
+
+                formation.outerElements[e].name = outerFormationDirections[e] + (formation.outerElements[e].isEmpty ? "EMPTY" :
+                                            formation.outerElements[e].isBlocker ? "Blocker: " + formation.outerElements[e].blockerType.ToString() :
+                                            "Building: " + formation.outerElements[e].buildingType.ToString());
+            }
+
+            if (formationCanBeMirrored)
+            {
                 // set names for visibility while editing
-                formation.centerElement.name = formation.centerElement.isEmpty ? "EMPTY" :
-                                                formation.centerElement.isBlocker ? "Blocker: " + formation.centerElement.blockerType.ToString() :
-                                                "Building: " + formation.centerElement.buildingType.ToString();
+                mirroredFormation.centerElement.name = mirroredFormation.centerElement.isEmpty ? "EMPTY" :
+                                            mirroredFormation.centerElement.isBlocker ? "Blocker: " + mirroredFormation.centerElement.blockerType.ToString() :
+                                            "Building: " + mirroredFormation.centerElement.buildingType.ToString();
 
                 for (int e = 0; e < HexMetrics.maxNeighbors; e++)
                 {
 
-                    formation.outerElements[e].name = outerFormationDirections[e] + (formation.outerElements[e].isEmpty ? "EMPTY" :
-                                                formation.outerElements[e].isBlocker ? "Blocker: " + formation.outerElements[e].blockerType.ToString() :
-                                                "Building: " + formation.outerElements[e].buildingType.ToString());
-                }
-
-                if (formationCanBeMirrored)
-                {
-                    // set names for visibility while editing
-                    mirroredFormation.centerElement.name = mirroredFormation.centerElement.isEmpty ? "EMPTY" :
-                                                mirroredFormation.centerElement.isBlocker ? "Blocker: " + mirroredFormation.centerElement.blockerType.ToString() :
-                                                "Building: " + mirroredFormation.centerElement.buildingType.ToString();
-
-                    for (int e = 0; e < HexMetrics.maxNeighbors; e++)
-                    {
-
-                        mirroredFormation.outerElements[e].name = outerFormationDirections[e] + (mirroredFormation.outerElements[e].isEmpty ? "EMPTY" :
-                                                    mirroredFormation.outerElements[e].isBlocker ? "Blocker: " + mirroredFormation.outerElements[e].blockerType.ToString() :
-                                                    "Building: " + mirroredFormation.outerElements[e].buildingType.ToString());
-                    }
+                    mirroredFormation.outerElements[e].name = outerFormationDirections[e] + (mirroredFormation.outerElements[e].isEmpty ? "EMPTY" :
+                                                mirroredFormation.outerElements[e].isBlocker ? "Blocker: " + mirroredFormation.outerElements[e].blockerType.ToString() :
+                                                "Building: " + mirroredFormation.outerElements[e].buildingType.ToString());
                 }
             }
         }
